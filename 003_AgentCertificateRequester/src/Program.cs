@@ -28,6 +28,7 @@ namespace AgentCertificateRequester
             var parsingInputResult = await inputManager.ParseInput(args);
             if(parsingInputResult != 0)
             {
+                Environment.ExitCode = parsingInputResult;
                 return;
             }
 
