@@ -1,4 +1,3 @@
-using SSHManWeb.Shared.Models.Shared;
 using System.ComponentModel.DataAnnotations;
 using System.Text.Json.Serialization;
 using System.Text.RegularExpressions;

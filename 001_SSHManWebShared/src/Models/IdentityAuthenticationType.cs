@@ -8,6 +8,7 @@ public enum IdentityAuthenticationType
     MFA,
     ID,
     AdminBootstrap,
-    RequesterPin
+    RequesterPin,
+    None
 }
 }

@@ -1,4 +1,3 @@
-using SSHManWeb.Shared.Models.Shield;
 using SSHManWeb.Shared.Services;
 using System.Linq;
 using System.Security.Cryptography;

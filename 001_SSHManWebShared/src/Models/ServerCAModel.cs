@@ -1,6 +1,5 @@
 using System.Security.Cryptography.X509Certificates;
 using SSHManWeb.Shared.Services;
-using SSHManWeb.Shared.Utilities;
 using System.Text.Json.Serialization;
 
 namespace SSHManWeb.Shared.Models;

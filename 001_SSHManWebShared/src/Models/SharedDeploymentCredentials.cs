@@ -1,5 +1,4 @@
 using System.Text.Json.Serialization;
-using SSHManWeb.Shared.Utilities;
 
 namespace SSHManWeb.Shared.Models;
 

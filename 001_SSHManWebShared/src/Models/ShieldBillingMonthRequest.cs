@@ -1,4 +1,3 @@
-using SSHManWeb.Shared.Utilities;
 using System.Text.Json.Serialization;
 
 namespace SSHManWeb.Shared.Models;

@@ -1,5 +1,4 @@
 using System.Text.Json.Serialization;
-using SSHManWeb.Shared.Classes;
 
 
 namespace SSHManWeb.Shared.Models;

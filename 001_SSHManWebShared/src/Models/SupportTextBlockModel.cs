@@ -7,7 +7,7 @@ namespace SSHManWeb.Shared.Models
     /// </summary>
     public class SupportTextBlockModel
     {
-        public SupportTextBlockModel(SupportTextBlockKind kind, int firstListNumber)
+        public SupportTextBlockModel(SupportTextBlockKind kind, int firstListNumber = 0)
         {
             Kind = kind;
             FirstListNumber = firstListNumber;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SSHManWeb.Shared.Models;
-using SSHManWeb.Shared.Models.SmartCardTypes;
+using static SSHManWeb.Shared.Models.SmartCardTypes;
 
 namespace SSHManWeb.Shared.Services
 {

@@ -1,0 +1,9 @@
+namespace SSHManWeb.Shared.Models
+{
+    /// <summary>
+    /// A Linux VM row of the resource graph.
+    /// </summary>
+    public class AzureVMResource : AzureRawResource
+    {
+    }
+}
