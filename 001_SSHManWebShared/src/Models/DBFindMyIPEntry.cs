@@ -19,7 +19,7 @@ namespace SSHManWeb.Shared.Models
         public string Password { get; set; }
 
         [JsonPropertyName("ExpiryDate")]
-        public DateTime ExpiryDate { get; set; }
+        public DateTimeOffset? ExpiryDate { get; set; }
 
         [JsonPropertyName("ServerCertificateLocation")]
         public string ServerCertificateLocation { get; set; }
