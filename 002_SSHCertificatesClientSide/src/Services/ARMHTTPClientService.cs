@@ -442,7 +442,7 @@ namespace SSHCertificatesClientSide.Services
         public async Task<List<ARMACLs>> GetScopeACLs(string scope)
         {
             var errorsplit = scope.Split('/').Length;
-            if (errorsplit == 3 && errorsplit == 5) //scope is not in one of the two known to be supported formats
+            if (errorsplit != 3 && errorsplit != 5) //scope is not in one of the two known to be supported formats
             {
                 throw new ArgumentNullException("scope " + scope + "is not properly formated acceptable formats: /subscriptions/{subGuid}/resourceGroups/{RG name} or /subscriptions/{subGuid}");
             }

@@ -81,8 +81,8 @@ namespace SSHCertificatesClientSide.Services
             {
                 userCreation += user.Replace("{USERNAME}", linuxPrincipal.PrincipalName);
                 // The useradd line is always added before the sudo line, because usermod needs the
-                // user to exist.
-                if (linuxPrincipal.Sudo)
+                // user to exist. A distro with no sudo group gets no sudo line.
+                if (linuxPrincipal.Sudo && GetDistroSudoLine(distro) != string.Empty)
                 {
                     userCreation += sudoUser.Replace("{USERNAME}", linuxPrincipal.PrincipalName);
                 }
@@ -113,8 +113,7 @@ namespace SSHCertificatesClientSide.Services
         }
 
         /// <summary>
-        /// Unknown distros get an empty string, so sudo users are created with no sudo group and no
-        /// error.
+        /// Unknown distros get an empty string, so sudo users are created with no sudo group.
         /// </summary>
         private static string GetDistroSudoLine(string distro)
         {
