@@ -265,7 +265,9 @@ public class SupportTenantAuditJobsTests
         Assert.Equal(((int)SIEMTypeEnum.CyretroSecurityTokensRegistered, 2, 3, 2), (registered.EventID, registered.Part, registered.PartCount, registered.SecurityTokenCount));
         var replay = new ShieldSecurityTokenSIEMEvent("t", "CD34", new DBShieldUsedSmartCardCert { CertSerialNumber = "99", SecurityTokenSerialNumber = "AB12" }, "u", "User", "MFAAuth");
         Assert.Equal(((int)SIEMTypeEnum.CyretroSecurityTokenAttestationReplay, "99", "AB12"), (replay.EventID, replay.ReplayedAttestation, replay.FirstUsedSerialNumber));
-        Assert.NotEqual(registered.EventID, replay.EventID);
+        var completed = new ShieldSecurityTokenUnblockSIEMEvent(new DBShieldPUKChangedAudit(), token, "r");
+        var failed = new ShieldSecurityTokenUnblockSIEMEvent(new DBShieldPUKChangedAudit(), token, "r", true, 3);
+        Assert.Equal(4, new[] { registered.EventID, replay.EventID, completed.EventID, failed.EventID }.Distinct().Count());
 
         var deployed = new DBDeployedSubscription { TenantID = "t", SubscriptionID = "s", PlanID = "basic", SubscriptionName = "Prod", Activated = true };
         var planChange = new DBAdminSubscriptionChangeAudit(deployed, "pro", 2, Admin, "Plan", "upgrade");
