@@ -1,28 +1,10 @@
 namespace SSHManWeb.Shared.Models
 {
     /// <summary>
-    /// An SSH certificate policy whose access is granted through directory groups.
+    /// A group-based SSH certificate policy, as the signed-in user sees it.
     /// </summary>
-    public class AADGroupPolicyModel
+    public class AADGroupPolicyModel : DBAADGroupPolicyModel
     {
-        [JsonPropertyName("PolicyId")]
-        public string PolicyId { get; set; }
-
-        [JsonPropertyName("PolicyName")]
-        public string PolicyName { get; set; }
-
-        [JsonPropertyName("SubscriptionID")]
-        public string SubscriptionID { get; set; }
-
-        [JsonPropertyName("NotificationEmail")]
-        public string NotificationEmail { get; set; }
-
-        [JsonPropertyName("CAPublicKey")]
-        public string CAPublicKey { get; set; }
-
-        [JsonPropertyName("CertificateType")]
-        public string CertificateType { get; set; }
-
         [JsonPropertyName("IsOwner")]
         public bool IsOwner { get; set; }
     }
