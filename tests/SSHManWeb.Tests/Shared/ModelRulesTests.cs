@@ -191,4 +191,41 @@ public class ModelRulesTests
         Assert.Empty(kept);
         Assert.Equal(["a.com"], DBShieldIdentityDomain.KeepVerifiedDomainEndings(["A.com"], [new(" a.com "), new("b.com")]).Select(e => e.DomainEnding.Trim()));
     }
+
+    [Fact]
+    public void IdentityOnboardingStepsRestoreAndCompare()
+    {
+        var saved = new IdentityOnboardingDetails { AvailableSecurityTokenTypes = [SmartCardTypes.YK5C, SmartCardTypes.YK5], ExistingADCS = true, ExternalRootCA = true,
+            IdentityDomains = [new IdentityDomainDetails { DomainName = "contoso.com", GovID = true, AdditionalDomainEndings = [new("b.com"), new("a.com")] }] };
+        var edited = new IdentityOnboardingDetails { AvailableSecurityTokenTypes = [SmartCardTypes.YK5] };
+
+        Assert.False(edited.HasSameStepSettings(2, saved));
+        edited.RestoreStepSettings(2, saved);
+        Assert.True(edited.HasSameStepSettings(2, saved));
+        Assert.Equal(("", true), (edited.IdentityDomains[0].DomainName, edited.IdentityDomains[0].GovID));
+        edited.AvailableSecurityTokenTypes.Reverse();
+        Assert.True(edited.HasSameStepSettings(2, saved));
+        Assert.NotSame(saved.AvailableSecurityTokenTypes, edited.AvailableSecurityTokenTypes);
+
+        Assert.False(edited.HasSameStepSettings(3, saved));
+        edited.RestoreStepSettings(3, saved);
+        Assert.True(edited.HasSameStepSettings(3, saved));
+        edited.RestoreStepSettings(4, saved);
+        Assert.True(edited.HasSameStepSettings(4, saved));
+        Assert.Equal("contoso.com", edited.IdentityDomains[0].DomainName);
+        edited.IdentityDomains[0].AdditionalDomainEndings.Reverse();
+        Assert.True(edited.HasSameStepSettings(4, saved));
+        edited.RestoreStepSettings(4, new IdentityOnboardingDetails { IdentityDomains = [] });
+        Assert.Empty(edited.IdentityDomains);
+
+        var home = new IdentityDomainDetails { DomainName = "home.example" };
+        Assert.Same(home, edited.EnsureHomeDomain(home));
+        Assert.Same(home, edited.EnsureHomeDomain(new IdentityDomainDetails()));
+
+        edited.ExistingADCS = false;
+        edited.NormalizeInfrastructureSelections();
+        Assert.False(edited.ExternalRootCA);
+        edited.FollowsNetworkingEnvironment = edited.NetworkingHasEZCARootCA = true;
+        Assert.True(edited.UsesNetworkingRootCA());
+    }
 }
