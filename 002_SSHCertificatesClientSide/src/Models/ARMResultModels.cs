@@ -39,7 +39,6 @@ namespace SSHCertificatesClientSide.Models
     /// </summary>
     public class ARMACLs
     {
-        public string Id { get; set; }
         public ARMACLProperties Properties { get; set; }
     }
 
@@ -47,7 +46,6 @@ namespace SSHCertificatesClientSide.Models
     {
         public string Scope { get; set; }
         public string RoleDefinitionId { get; set; }
-        public string PrincipalId { get; set; }
     }
 
     /// <summary>
@@ -61,7 +59,6 @@ namespace SSHCertificatesClientSide.Models
 
     public class ARMErrorDetail
     {
-        public string Code { get; set; }
         public string Message { get; set; }
     }
 }
