@@ -13,7 +13,7 @@ namespace SSHManWeb.Shared.Services
         /// A language tag: a 2 or 3 letter language, then subtags of 1 to 8 letters or digits,
         /// such as en, en-US or zh-Hant-TW.
         /// </summary>
-        [GeneratedRegex(@"^[A-Za-z]{2,3}(-[A-Za-z0-9]{1,8})*$")]
+        [GeneratedRegex(@"^[A-Za-z]{2,3}(-[A-Za-z0-9]{1,8})*\z")]
         private static partial Regex SupportChatLocaleRegex();
 
         /// <summary>
@@ -85,8 +85,18 @@ namespace SSHManWeb.Shared.Services
                 {
                     return new APIResultModel(false, "Error [E3880]: Invalid RadSec certificate authority");
                 }
-                using X509Certificate2 certificate = X509Certificate2.CreateFromPem(certificateAuthority.CertificatePem);
-                if (!string.Equals(certificate.Thumbprint, certificateAuthority.Thumbprint, StringComparison.OrdinalIgnoreCase))
+                string certificateThumbprint;
+                try
+                {
+                    using X509Certificate2 certificate = X509Certificate2.CreateFromPem(certificateAuthority.CertificatePem);
+                    certificateThumbprint = certificate.Thumbprint;
+                }
+                catch (CryptographicException)
+                {
+                    // A certificate signing request, or a certificate's bare base64 with no PEM armor, holds no PEM certificate.
+                    return new APIResultModel(false, "Error [E3880]: Invalid RadSec certificate authority");
+                }
+                if (!string.Equals(certificateThumbprint, certificateAuthority.Thumbprint, StringComparison.OrdinalIgnoreCase))
                 {
                     return new APIResultModel(false, "Error [E3881]: The RadSec certificate authority's thumbprint does not match its certificate");
                 }

@@ -95,6 +95,11 @@ public class ValidationGapsTests
         profile.RadSecCertificateThumbprints = [];
         profile.RadSecCertificateAuthorities[0].Thumbprint = new string('A', 40);
         Assert.Contains("E3881", ObjectValidationService.ValidateNetworkProfile(profile, false).Message);
+
+        profile.RadSecCertificateAuthorities[0].CertificatePem = Convert.ToBase64String(ca.RawData);
+        Assert.Contains("E3880", ObjectValidationService.ValidateNetworkProfile(profile, false).Message);
+        profile.RadSecCertificateAuthorities[0].CertificatePem = TestCertificates.CsrPem();
+        Assert.Contains("E3880", ObjectValidationService.ValidateNetworkProfile(profile, false).Message);
     }
 
     [Fact]
@@ -125,6 +130,7 @@ public class ValidationGapsTests
     [InlineData("en-US", true)]
     [InlineData("zh-Hant-TW", true)]
     [InlineData("english please", false)]
+    [InlineData("en-US\n", false)]
     public void SupportChatLocaleMustBeALanguageTag(string locale, bool valid)
     {
         var start = new SupportChatAnonymousStartModel { Product = SupportProduct.EZCA, BotProtectionToken = "token", Locale = locale };
