@@ -238,11 +238,14 @@ public sealed class ArmStandInServer : IDisposable
         string type = list == "hdInsightClusters" ? "Microsoft.HDInsight/clusters" : "Microsoft.Compute/virtualMachines";
         Match resourceGroup = Regex.Match(query, @"resourceGroup =~ '((?:\\.|[^'\\])*)'");
         string? groupName = resourceGroup.Success ? Regex.Unescape(resourceGroup.Groups[1].Value) : null;
+        Match osType = Regex.Match(query, @"where OSType =~ '([^']*)'");
         string[] columns = ["vmId", "vmName", "OSType", "publicIpAddress", "fqdn", "location"];
+        // A VM's fqdn is its public IP's DNS name alone; the HDInsight query projects fqdn=publicIpAddress.
         var rows = Subscriptions.Where(s => subscriptionIds.Any(id => Same(id, (string?)s["subscriptionId"])))
-            .SelectMany(s => List(s, list).Where(vm => groupName == null || Same((string?)vm["resourceGroup"], groupName)).Select(vm => new JsonArray(
+            .SelectMany(s => List(s, list).Where(vm => (groupName == null || Same((string?)vm["resourceGroup"], groupName))
+                && (!osType.Success || Same((string?)vm["OSType"], osType.Groups[1].Value))).Select(vm => new JsonArray(
                 ResourceId(s, (string)vm["resourceGroup"]!, type, (string)vm["vmName"]!), (string?)vm["vmName"], (string?)vm["OSType"],
-                (string?)vm["publicIpAddress"], (string?)(vm["fqdn"] ?? vm["publicIpAddress"]), (string?)vm["location"])))
+                (string?)vm["publicIpAddress"], (string?)(list == "hdInsightClusters" ? vm["fqdn"] ?? vm["publicIpAddress"] : vm["fqdn"]), (string?)vm["location"])))
             .ToArray();
         return new JsonObject
         {

@@ -84,7 +84,9 @@ public sealed class ARMHTTPClientServiceTests : IDisposable
         APIResultModel[] all = await _service.GetAzureEndpointsAsync(Production);
         var vms = JsonConvert.DeserializeObject<AzureResourceGraphResponseModel>(all[0].Message)!;
         Assert.Equal(["web-1", "db-1"], vms.Data.Rows.Select(row => row[1]));
-        Assert.Equal("spark", Assert.Single(JsonConvert.DeserializeObject<AzureResourceGraphResponseModel>(all[1].Message)!.Data.Rows)[1]);
+        Assert.Null(vms.Data.Rows[1][4]);
+        string[] spark = Assert.Single(JsonConvert.DeserializeObject<AzureResourceGraphResponseModel>(all[1].Message)!.Data.Rows);
+        Assert.Equal(["spark", "spark-ssh.example.test"], new[] { spark[1], spark[4] });
 
         APIResultModel[] web = await _service.GetAzureEndpointsAsync(Production, "web");
         Assert.Equal("20.1.2.3", Assert.Single(JsonConvert.DeserializeObject<AzureResourceGraphResponseModel>(web[0].Message)!.Data.Rows)[3]);
