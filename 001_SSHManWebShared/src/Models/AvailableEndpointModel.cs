@@ -2,7 +2,7 @@ using System.Text.Json.Serialization;
 
 namespace SSHManWeb.Shared.Models
 {
-    public class AvailableEndpointModel
+    public class AvailableEndpointModel : IEquatable<AvailableEndpointModel>
     {
         public AvailableEndpointModel()
         {
@@ -65,6 +65,8 @@ namespace SSHManWeb.Shared.Models
         /// </summary>
         public override int GetHashCode()
             => HashCode.Combine(Endpoint, LinuxPrincipal, FQDN, GrandpaPolicyId);
+
+        public override bool Equals(object? obj) => Equals(obj as AvailableEndpointModel);
 
         [JsonPropertyName("LinuxPrincipal")]
         public string LinuxPrincipal { get; set; }
