@@ -34,10 +34,11 @@ namespace SSHManWeb.Shared.Models
             }
             else
             {
-                // Every other scope type must contain "/resourceGroups/"; without it IndexOf
-                // returns -1 and Substring throws. For example "sub1/resourceGroups/rg1" gives
-                // "sub1". The search is case sensitive.
-                ScopeParentGuid = azurePolicy.ScopeGuid.Substring(0, azurePolicy.ScopeGuid.IndexOf("/resourceGroups/"));
+                // When the scope contains "/resourceGroups/" the parent is the part before it.
+                // For example "sub1/resourceGroups/rg1" gives "sub1". Without it, as for tenant
+                // scopes, the parent is the scope itself. The search is case sensitive.
+                int resourceGroupIndex = azurePolicy.ScopeGuid.IndexOf("/resourceGroups/");
+                ScopeParentGuid = resourceGroupIndex >= 0 ? azurePolicy.ScopeGuid.Substring(0, resourceGroupIndex) : azurePolicy.ScopeGuid;
             }
             ScopeType = azurePolicy.ScopeType;
             CAPublicKey = azurePolicy.CAPublicKey;

@@ -43,6 +43,15 @@ public class ModelRulesTests
         Assert.Equal(string.Empty, user.TeapChaining.UserStage.AuthorizationCertificateObjectType);
     }
 
+    [Theory]
+    [InlineData("ResourceGroup", "sub1/resourceGroups/rg1", "sub1")]
+    [InlineData("Tenant", "tenant1", "tenant1")]
+    public void AzurePolicyScopeParent(string scopeType, string scopeGuid, string parent)
+    {
+        var policy = new DBAzurePolicyModel(new AzurePolicyModel { ScopeType = scopeType, ScopeGuid = scopeGuid }, "tenant1");
+        Assert.Equal(parent, policy.ScopeParentGuid);
+    }
+
     [Fact]
     public void RulePrioritiesMoveAndInsert()
     {
