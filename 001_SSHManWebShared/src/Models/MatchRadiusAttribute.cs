@@ -55,6 +55,11 @@ public class MatchRadiusAttribute
         return other is not null && (MatchGroupAlias == other.MatchGroupAlias) && (Name == other.Name) && (Value == other.Value);
     }
 
+    public override int GetHashCode()
+    {
+        return System.HashCode.Combine(MatchGroupAlias, Name, Value);
+    }
+
     /// <summary>
     /// Returns a new list of new instances, so editing the copies leaves the source untouched. A
     /// null list gives null, and an empty list gives an empty list.
