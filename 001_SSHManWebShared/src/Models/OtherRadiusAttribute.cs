@@ -28,15 +28,16 @@ namespace SSHManWeb.Shared.Models
         [JsonPropertyName("Value")]
         public required string Value { get; set; }
 
-        /// <summary>
-        /// GetHashCode is not overridden, so hashed collections fall back to reference hashing.
-        /// </summary>
         public override bool Equals(object obj) {
             return obj != null && Equals(obj as OtherRadiusAttribute);
         }
 
         public bool Equals(OtherRadiusAttribute other) {
             return other != null && (Name == other.Name && Value == other.Value);
+        }
+
+        public override int GetHashCode() {
+            return HashCode.Combine(Name, Value);
         }
 
         // Make sure we are returning null when there is nothing to copy so that actual
