@@ -4,9 +4,10 @@ using SSHManWeb.Shared.Services;
 namespace SSHManWeb.Tests.Shared;
 
 /// <summary>
-/// The validation members the first commit lacked, through the public calls that use them.
+/// The address, certificate, network profile, locale, MSP and version checks, through the public
+/// calls that use them.
 /// </summary>
-public class ValidationGapsTests
+public class CertificateAndNetworkValidationTests
 {
     [Theory]
     [InlineData("192.168.1.10", true)]
