@@ -513,7 +513,7 @@ public static class FormatCheckerService
     /// <returns>Whether the value is an unambiguous domain name.</returns>
     public static bool IsDomainName(string value)
     {
-        if (string.IsNullOrWhiteSpace(value) || value.Length > 253)
+        if (string.IsNullOrWhiteSpace(value) || value.Length > EmailAddressMasker.MaximumDomainLength)
         {
             return false;
         }
