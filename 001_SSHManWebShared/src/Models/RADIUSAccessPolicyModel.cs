@@ -633,9 +633,8 @@ public class RADIUSAccessPolicyModel : IAccessPolicyCertificateSettings, IJsonOn
         accessPolicy.PolicyName = AppConstants.BuildCyretroConnectAccessPolicyName(cyretroConnectProfile.ProfileName);
         accessPolicy.PolicyID = profile.PolicyID;
         accessPolicy.SubscriptionID = profile.SubscriptionID;
-        // Unlike a new policy, an existing one takes only objects of type Group. So individually
-        // assigned users do not set its groups.
-        var groupIDs = cyretroConnectProfile.AssignedObjects.Where(user => user.ObjectType == "Group").Select(user => user.ObjectId).ToList();
+        // As for a new policy, a profile assigned to all licensed users gets no group IDs.
+        var groupIDs = cyretroConnectProfile.AssignToAllLicensedUsers ? [] : GetObjectIDsThatScopeAccess(cyretroConnectProfile.AssignedObjects);
         accessPolicy.GroupIDs = groupIDs;
         accessPolicy.CheckGroupMembership = groupIDs.Count > 0;
         if (!string.IsNullOrWhiteSpace(cyretroConnectProfile.SpecificVLAN))

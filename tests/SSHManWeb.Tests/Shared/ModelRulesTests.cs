@@ -103,6 +103,19 @@ public class ModelRulesTests
         Assert.False(RADIUSAccessPolicyModel.EnsureCyretroConnectPolicy(profile));
         Assert.Equal(4, profile.AccessPolicies.Count);
 
+        // An existing policy takes its assignment as a new one does: users count, and all licensed users clears the groups.
+        profile.CyretroConnectUsers = [new("u3", "Ann", "User")];
+        Assert.False(RADIUSAccessPolicyModel.EnsureCyretroConnectPolicy(profile));
+        Assert.Equal(["u3"], connect.GroupIDs);
+        Assert.True(connect.CheckGroupMembership);
+        profile.CyretroConnectUsers = [new("u2", "Bob", "User"), new("g9", "Staff", "Group")];
+        RADIUSAccessPolicyModel.EnsureCyretroConnectPolicy(profile);
+        Assert.Equal(["u2", "g9"], connect.GroupIDs);
+        profile.CyretroConnectAssignToAllLicensedUsers = true;
+        RADIUSAccessPolicyModel.EnsureCyretroConnectPolicy(profile);
+        Assert.Empty(connect.GroupIDs);
+        Assert.False(connect.CheckGroupMembership);
+
         RADIUSAccessPolicyModel.EnforceAutomaticPolicyOrder(profile.AccessPolicies);
         Assert.Equal([1, 4, 7, 8], new[] { device, userPolicy, connect, mab }.Select(p => p.RulePriority));
 
