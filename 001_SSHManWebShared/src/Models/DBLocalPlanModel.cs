@@ -53,8 +53,7 @@ namespace SSHManWeb.Shared.Models
             IsPrivate = stripePlan.IsPrivate;
             TenantsAllowed = stripePlan.TenantsAllowed;
             ServiceSubjectName = serviceSubjectName;
-            // This value is the logical inverse of the source plan's StripePlan flag.
-            IsBilledInStripe = !stripePlan.StripePlan;
+            IsBilledInStripe = stripePlan.StripePlan;
             IsBilledToCustomer = stripePlan.IsBilledToCustomer;
             YearlyPlan = stripePlan.Yearly;
         }
