@@ -6,7 +6,7 @@ namespace SSHManWeb.Shared.Models
     /// <summary>
     /// Model representing audit logs of access requests for the 'sshAccessLogs' Azure Table Storage table. PartitionKey is the subscriptionID and RowKey is the Azure Table Storage index (RowKey) associated with the stored certificate (Serial Number). A new record will be created during issuance of a certificate to record request details. Another record will be appended when information is revoked and when the approved certificate is downloaded.
     /// </summary>
-    public class DBAccessRequestModel
+    public class DBAccessRequestModel : IEquatable<DBAccessRequestModel>
     {
         /// <summary>
         /// The client defined unique ID of the certificate request, a unique identifier that helps to correlate all audit events against each other. Example event ID - sshRequestApproved. This ID will be refelective of the ID used to uniqily identify events in the Data Update queue, which will be the same ID of the certificate request which initially lodges event data.
@@ -358,5 +358,13 @@ namespace SSHManWeb.Shared.Models
                    TenantId == other.TenantId &&
                    GrandparentPolicyID == other.GrandparentPolicyID;
         }
+
+        public override bool Equals(object? obj) => Equals(obj as DBAccessRequestModel);
+
+        /// <summary>
+        /// Hashes the same five fields as Equals, so the two must change together.
+        /// </summary>
+        public override int GetHashCode()
+            => HashCode.Combine(EndpointsRequested, LinuxPrincipal, ParentPolicyID, TenantId, GrandparentPolicyID);
     }
 }

@@ -99,10 +99,14 @@ namespace SSHManWeb.Shared.Models
 
             DBBillingOwners d = (DBBillingOwners)obj;
             // Two owners are equal when the object and subscription match, whatever their OwnerID.
-            // GetHashCode is not overridden, so hashed collections will not group equal owners. A
-            // null ObjectID or SubscriptionID on this side throws.
+            // A null ObjectID or SubscriptionID on this side throws.
             return (ObjectID.Equals(d.ObjectID) && SubscriptionID.Equals(d.SubscriptionID));
         }
+
+        /// <summary>
+        /// Hashes the object and subscription that Equals compares.
+        /// </summary>
+        public override int GetHashCode() => HashCode.Combine(ObjectID, SubscriptionID);
 
     }
 }

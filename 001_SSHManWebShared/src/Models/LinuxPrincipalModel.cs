@@ -28,7 +28,7 @@ public class LinuxPrincipalModel
 
     /// <summary>
     /// Equality compares name and notes case-sensitively, with two null notes counting as equal. An
-    /// unset PrincipalName throws here. GetHashCode is not overridden to match.
+    /// unset PrincipalName throws here.
     /// </summary>
     public override bool Equals(object? obj)
     {
@@ -41,6 +41,11 @@ public class LinuxPrincipalModel
         LinuxPrincipalModel other = (LinuxPrincipalModel)obj;
         return PrincipalName.Equals(other.PrincipalName) && string.Equals(Notes, other.Notes) && Sudo.Equals(other.Sudo);
     }
+
+    /// <summary>
+    /// Hashes the name, notes and sudo flag that Equals compares.
+    /// </summary>
+    public override int GetHashCode() => HashCode.Combine(PrincipalName, Notes, Sudo);
 
     [Required]
     [JsonPropertyName("PrincipalName")]

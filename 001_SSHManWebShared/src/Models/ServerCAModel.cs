@@ -152,8 +152,7 @@ public class ServerCAModel : IEquatable<ServerCAModel>
 	#region Equality
 
 	/// <summary>
-	/// Reference-unequal instances with identical values are equal. GetHashCode is not overridden,
-	/// so hash-based collections still fall back to reference identity.
+	/// Reference-unequal instances with identical values are equal.
 	/// </summary>
 	public bool Equals(ServerCAModel other)
 	{
@@ -176,5 +175,13 @@ public class ServerCAModel : IEquatable<ServerCAModel>
 		&& this.RootCACertificatePEM == other.RootCACertificatePEM
 		&& this.IntermediateCertificatePEM == other.IntermediateCertificatePEM;
 	}
+
+	public override bool Equals(object? obj) => Equals(obj as ServerCAModel);
+
+	/// <summary>
+	/// Hashes a subset of the fields that Equals compares, so equal models hash alike.
+	/// </summary>
+	public override int GetHashCode()
+		=> HashCode.Combine(SubjectName, Thumbprint, PendingCSR, CertificatePEM, EZCACAID, EZCATemplateID, ExpirationDate);
 	#endregion
 }

@@ -125,6 +125,38 @@ public class ModelRulesTests
     }
 
     [Fact]
+    public void ValueModelsHashAsTheyCompareAndPlansKeepTheirStripeFlag()
+    {
+        var owner = new DBBillingOwners(new AADObjectModel("u1", "Ada", "User"), "s1");
+        Assert.Single(new HashSet<DBBillingOwners> { owner, new(new AADObjectModel("u1", "Ada L.", "User"), "s1") });
+        Assert.Equal(2, new HashSet<DBBillingOwners> { owner, new(new AADObjectModel("u1", "Ada", "User"), "s2") }.Count);
+
+        var alice = new LinuxPrincipalModel { PrincipalName = "alice", Sudo = true };
+        Assert.Single(new HashSet<LinuxPrincipalModel> { alice, new(alice) });
+        Assert.Equal(2, new HashSet<LinuxPrincipalModel> { alice, new(alice) { Sudo = false } }.Count);
+
+        var ca = new ServerCAModel { SubjectName = "CN=radius", Thumbprint = "AB12" };
+        var sameCa = new ServerCAModel { SubjectName = "CN=radius", Thumbprint = "AB12" };
+        Assert.True(((object)ca).Equals(sameCa));
+        Assert.Single(new HashSet<ServerCAModel> { ca, sameCa });
+        Assert.Equal(2, new HashSet<ServerCAModel> { ca, new() { SubjectName = "CN=radius", Thumbprint = "CD34" } }.Count);
+
+        var request = new DBAccessRequestModel { TenantId = "t", LinuxPrincipal = "alice", EndpointsRequested = "web", ParentPolicyID = "p", GrandparentPolicyID = "g" };
+        var longerSudo = new DBAccessRequestModel(request) { HoursRequested = 8, Sudo = true };
+        Assert.Contains(longerSudo, new List<DBAccessRequestModel> { request });
+        Assert.Single(new[] { request, longerSudo }.Distinct());
+        Assert.Equal(2, new[] { request, new DBAccessRequestModel(request) { LinuxPrincipal = "bob" } }.Distinct().Count());
+
+        foreach (var stripePlan in new[] { true, false })
+        {
+            var local = new DBLocalPlanModel(new PlanModel { PlanID = "plan", PlanName = "Plan", PlanDescription = "d", StripePlan = stripePlan }, "svc");
+            Assert.Equal(stripePlan, local.IsBilledInStripe);
+            Assert.Equal(stripePlan, new PlanModel(local).StripePlan);
+            Assert.Equal(stripePlan, new PlanModel(local, true).StripePlan);
+        }
+    }
+
+    [Fact]
     public void NetworkProfileAndOnboardingRules()
     {
         var profile = Profile();
