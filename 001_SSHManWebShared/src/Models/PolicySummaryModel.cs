@@ -56,7 +56,7 @@ namespace SSHManWeb.Shared.Models
         }
 
         /// <summary>
-        /// Although built from an Azure policy model, this one tags the type HybridPolicy and takes
+        /// Built from an Azure policy model, this one tags the type AzurePolicy and takes
         /// the ID from AzPolicyId.
         /// </summary>
         public PolicySummaryModel(AzurePolicyModel policy)
@@ -67,7 +67,7 @@ namespace SSHManWeb.Shared.Models
             CAPublicKey = policy.CAPublicKey;
             CertificateType = policy.CertificateType;
             IsOwner = policy.IsOwner;
-            PolicyType = "HybridPolicy"; //needed to differentiate when the same name exists between AAD and Hybrid policies.
+            PolicyType = "AzurePolicy"; //needed to differentiate when the same name exists between AAD and Hybrid policies.
             SubscriptionID = policy.SubscriptionID;
         }
 

@@ -48,8 +48,10 @@ public class ModelRulesTests
     [InlineData("Tenant", "tenant1", "tenant1")]
     public void AzurePolicyScopeParent(string scopeType, string scopeGuid, string parent)
     {
-        var policy = new DBAzurePolicyModel(new AzurePolicyModel { ScopeType = scopeType, ScopeGuid = scopeGuid }, "tenant1");
+        var azurePolicy = new AzurePolicyModel { ScopeType = scopeType, ScopeGuid = scopeGuid };
+        var policy = new DBAzurePolicyModel(azurePolicy, "tenant1");
         Assert.Equal(parent, policy.ScopeParentGuid);
+        Assert.Equal(new PolicySummaryModel(policy, false).PolicyType, new PolicySummaryModel(azurePolicy).PolicyType);
     }
 
     [Fact]
